@@ -275,7 +275,7 @@ namespace Data_Tracking_App
 					}
 				}
 				streamWriter.Close();
-				Process.Start(maindirprint + "Print_Selections.txt");
+				open_file(maindirprint + "Print_Selections.txt");
 			}
 			else
 			{
@@ -378,7 +378,7 @@ namespace Data_Tracking_App
 					Interaction.MsgBox("Attachments cannot be .xml files.");
 					return;
 				}
-				initialDirectory = initialDirectory + " " + openFileDialog.FileName.Substring(checked(openFileDialog.FileName.LastIndexOf("\\") + 1));
+				initialDirectory = initialDirectory + " " + openFileDialog.FileName.Substring(checked(openFileDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1));
 				if (!File.Exists(initialDirectory))
 				{
 					File.Copy(openFileDialog.FileName, initialDirectory);
@@ -459,7 +459,7 @@ namespace Data_Tracking_App
 				}
 				streamWriter.Write("</table></body></html>");
 				streamWriter.Close();
-				Process.Start(maindirprint + "showall.html");
+				open_file(maindirprint + "showall.html");
 			}
 			else
 			{
@@ -534,7 +534,7 @@ namespace Data_Tracking_App
 				}
 				streamWriter.Write("</table></body></html>");
 				streamWriter.Close();
-				Process.Start(maindirprint + "exportall.html");
+				open_file(maindirprint + "exportall.html");
 			}
 			else
 			{
@@ -547,7 +547,7 @@ namespace Data_Tracking_App
 			StreamWriter streamWriter = new StreamWriter(maindirprint + "Reading_mode.txt");
 			streamWriter.Write(for_clipboard);
 			streamWriter.Close();
-			Process.Start(maindirprint + "Reading_mode.txt");
+			open_file(maindirprint + "Reading_mode.txt");
 		}
 
 		private void ButtonGo_Click(object sender, EventArgs e)
@@ -645,7 +645,7 @@ namespace Data_Tracking_App
 
 		private void PrintAllRecordsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ButtonDelete_Click(RuntimeHelpers.GetObjectValue(sender), e);
+			buttonall_click();
 		}
 	}
 }

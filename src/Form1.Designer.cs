@@ -16,6 +16,96 @@ namespace Data_Tracking_App
 
     public partial class Form1 : Form
     {
+        internal MenuStrip MenuStrip1;
+        internal ToolStripMenuItem PrintCurrentRecordToolStripMenuItem;
+        internal ToolStripMenuItem PrintAllRecordsToolStripMenuItem;
+        internal ToolStripMenuItem ExitToolStripMenuItem;
+        internal ToolStripMenuItem SetPasswordToolStripMenuItem;
+        internal TreeView TreeView1;
+        internal SplitContainer SplitContainer4;
+        internal FlowLayoutPanel FlowLayoutPanel1;
+        internal FlowLayoutPanel FlowLayoutPanel2;
+        internal System.Windows.Forms.Label LabelApp;
+        internal Button Buttonback;
+        internal Button ButtonSave;
+        internal CheckBox chkbox_enc;
+        internal Button ButtonAttach;
+        internal Button ButtonCopy;
+        internal Button Buttonlimit;
+        internal TableLayoutPanel tlp_detail;
+        internal TextBox TextBoxSearch;
+        internal Button ButtonGo;
+        internal Button ButtonShowAll;
+        internal CheckBox CheckBox2;
+        internal Button ButtonDelete;
+        internal Button ButtonPrint;
+        internal Button ButtonAllData;
+        internal Button ButtonEmail;
+        internal ListView ListView1;
+
+        private void InitializeComponent()
+        {
+            PrintCurrentRecordToolStripMenuItem = new ToolStripMenuItem("Print Current Record", null, PrintCurrentRecordToolStripMenuItem_Click);
+            PrintAllRecordsToolStripMenuItem = new ToolStripMenuItem("Print All Records", null, PrintAllRecordsToolStripMenuItem_Click);
+            ExitToolStripMenuItem = new ToolStripMenuItem("Exit", null, ExitToolStripMenuItem_Click);
+            SetPasswordToolStripMenuItem = new ToolStripMenuItem("Set Password", null, SetPasswordToolStripMenuItem_Click);
+            MenuStrip1 = new MenuStrip();
+            MenuStrip1.Items.Add(new ToolStripMenuItem("File", null, PrintCurrentRecordToolStripMenuItem, PrintAllRecordsToolStripMenuItem, ExitToolStripMenuItem));
+            MenuStrip1.Items.Add(new ToolStripMenuItem("Settings", null, SetPasswordToolStripMenuItem));
+            TreeView1 = new TreeView { Dock = DockStyle.Left, Width = 170, HideSelection = false };
+            TreeView1.AfterSelect += TreeView1_AfterSelect;
+
+            LabelApp = new System.Windows.Forms.Label { AutoSize = true, Font = new System.Drawing.Font("Arial", 12.0f, System.Drawing.FontStyle.Bold), Margin = new Padding(3, 8, 3, 3) };
+            Buttonback = new Button { Text = "List of Apps", AutoSize = true };
+            Buttonback.Click += Buttonback_Click;
+            ButtonSave = new Button { Text = "Save", AutoSize = true };
+            ButtonSave.Click += ButtonSave_Click;
+            chkbox_enc = new CheckBox { Text = "Encrypt", AutoSize = true };
+            ButtonAttach = new Button { Text = "Attach File", AutoSize = true };
+            ButtonAttach.Click += ButtonAttach_Click;
+            ButtonCopy = new Button { Text = "Reading Mode", AutoSize = true, Visible = false };
+            ButtonCopy.Click += ButtonCopy_Click;
+            Buttonlimit = new Button { Text = "Increase Limit", AutoSize = true };
+            Buttonlimit.Click += Buttonlimit_Click;
+            FlowLayoutPanel1 = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            FlowLayoutPanel1.Controls.AddRange(new Control[] { LabelApp, Buttonback, ButtonSave, chkbox_enc, ButtonAttach, ButtonCopy, Buttonlimit });
+            tlp_detail = new TableLayoutPanel { Dock = DockStyle.Top, Height = 240, AutoScroll = true, ColumnCount = 2 };
+
+            TextBoxSearch = new TextBox { Width = 150 };
+            ButtonGo = new Button { Text = "Go", AutoSize = true };
+            ButtonGo.Click += ButtonGo_Click;
+            ButtonShowAll = new Button { Text = "Show All", AutoSize = true };
+            ButtonShowAll.Click += ButtonShowAll_Click;
+            CheckBox2 = new CheckBox { Text = "Check All", AutoSize = true };
+            CheckBox2.CheckedChanged += CheckBox1_CheckedChanged;
+            ButtonDelete = new Button { Text = "Delete Checked", AutoSize = true };
+            ButtonDelete.Click += ButtonDelete_Click;
+            ButtonPrint = new Button { Text = "Print Checked", AutoSize = true };
+            ButtonPrint.Click += ButtonPrint_Click;
+            ButtonAllData = new Button { Text = "Export Checked", AutoSize = true };
+            ButtonAllData.Click += ButtonAllData_Click;
+            ButtonEmail = new Button { Text = "Email Checked", AutoSize = true };
+            ButtonEmail.Click += ButtonEmail_Click;
+            FlowLayoutPanel2 = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            FlowLayoutPanel2.Controls.AddRange(new Control[] { TextBoxSearch, ButtonGo, ButtonShowAll, CheckBox2, ButtonDelete, ButtonPrint, ButtonAllData, ButtonEmail });
+
+            ListView1 = new ListView { Dock = DockStyle.Fill, View = View.Details, CheckBoxes = true, FullRowSelect = true, MultiSelect = false };
+            ListView1.Columns.Add("Name", 260);
+            ListView1.Columns.Add("Type", 80);
+            ListView1.Columns.Add("Tag", 60);
+            ListView1.Columns.Add("Modified", 140);
+            ListView1.Click += ListView1_Click;
+
+            SplitContainer4 = new SplitContainer { Dock = DockStyle.Fill };
+            SplitContainer4.Panel1.Controls.AddRange(new Control[] { ListView1, FlowLayoutPanel2, tlp_detail, FlowLayoutPanel1 });
+            Controls.AddRange(new Control[] { SplitContainer4, TreeView1, MenuStrip1 });
+            MainMenuStrip = MenuStrip1;
+            ClientSize = new System.Drawing.Size(1200, 700);
+            SplitContainer4.SplitterDistance = 760;
+            Text = "Data Tracking Apps";
+            Load += Form1_Load;
+        }
+
         private void show_empty_form()
         {
             tlp_detail.Controls.Clear();
