@@ -57,7 +57,7 @@ namespace Data_Tracking_App
 			maindirprint = dir + "EvraNo Data Tracking Apps v3/";
 			if (!Directory.Exists(maindirprint))
 			{
-				Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(Application.StartupPath + "/data", maindirprint);
+				Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), maindirprint);
 			}
 			Directory.CreateDirectory(maindirprint + "key_number");
 			if (File.Exists(maindirprint + "key_number/password.txt"))
