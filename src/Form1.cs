@@ -210,7 +210,7 @@ namespace Data_Tracking_App
 
 		private void SetPasswordToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			string value = Interaction.InputBox("Please enter a password. Encrypted data will be lost if the password is lost.", "Set Password");
+			string value = Interaction.InputBox("Please enter a password.", "Set Password");
 			if (Operators.CompareString(value, "", TextCompare: false) > 0)
 			{
 				password = value;
