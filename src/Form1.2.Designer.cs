@@ -53,10 +53,7 @@ namespace Data_Tracking_App
 			string value = Interaction.InputBox("Please enter your unlock key.\r\n\r\nKey can be purchased for a few dollars per App from http://www.EvraNo.com", "Unlock " + LabelApp.Text);
 			if (Versioned.IsNumeric(value) && value.Length == 11)
 			{
-				int num = Conversions.ToInteger(value.Substring(0, 5));
-				int num2 = Conversions.ToInteger(value.Substring(5, 6));
-				int num3 = checked((int)Math.Round((double)(num * key_num) / (double)key_den));
-				if (!num3.Equals(num2))
+				if (!is_valid_key(value))
 				{
 					Interaction.MsgBox("Invalid key.");
 					valid_key = false;
