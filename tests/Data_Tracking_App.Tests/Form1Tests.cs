@@ -246,10 +246,10 @@ public class Form1Tests : IDisposable
 		Save("Emma", "Jane Austen", "1815");
 		Check("Dune", "Emma");
 		Answer(form.PrintCurrentRecordToolStripMenuItem.PerformClick);
-		string text = Text("Print_Selections.txt");
+		string text = Text("Print_Selections.txt").Replace(Environment.NewLine, "\r\n");
 		Assert.StartsWith("Books", text);
-		Assert.Contains("Title: Dune\r\nAuthor: Frank Herbert\r\nYear: 1965\r\nNotes: \r\n", text.Replace(Environment.NewLine, "\r\n"));
-		Assert.Contains("Title: Emma\r\n", text.Replace(Environment.NewLine, "\r\n"));
+		Assert.Contains("Title: Dune\r\nAuthor: Frank Herbert\r\nYear: 1965\r\nNotes: \r\n", text);
+		Assert.Contains("Title: Emma\r\n", text);
 	}
 
 	[Fact]
