@@ -108,7 +108,14 @@ namespace Data_Tracking_App
 
         private void show_empty_form()
         {
+            Control[] old_controls = new Control[tlp_detail.Controls.Count];
+            tlp_detail.Controls.CopyTo(old_controls, 0);
             tlp_detail.Controls.Clear();
+            foreach (Control old_control in old_controls)
+            {
+                old_control.Dispose();
+                old_control.Font.Dispose();
+            }
             ButtonCopy.Visible = false;
             string picPath = subdirkey + "temp.xml";
             if (File.Exists(picPath))
@@ -136,13 +143,13 @@ namespace Data_Tracking_App
                     TB_1.Font = new System.Drawing.Font("Arial", 10.0f, System.Drawing.FontStyle.Regular);
                     TB_1.Name = "TB_" + i.ToString();
                     TB_1.Text = "";
+                    tlp_detail.Controls.Add(TB_1, 1, i);
                     if (i == 0)
                     {
                         TB_1.Focus();
                         TB_1.SelectAll();
                         TB_1.TabIndex = 0;
                     }
-                    tlp_detail.Controls.Add(TB_1, 1, i);
                 }
             }
             else
@@ -157,7 +164,13 @@ namespace Data_Tracking_App
         }
         public void display_wb1()
         {
+            Control[] old_browsers = new Control[SplitContainer4.Panel2.Controls.Count];
+            SplitContainer4.Panel2.Controls.CopyTo(old_browsers, 0);
             SplitContainer4.Panel2.Controls.Clear();
+            foreach (Control old_browser in old_browsers)
+            {
+                old_browser.Dispose();
+            }
             var WebBrowser1 = new System.Windows.Forms.WebBrowser();
             WebBrowser1.Dock = System.Windows.Forms.DockStyle.Fill;
             WebBrowser1.ScrollBarsEnabled = true;
