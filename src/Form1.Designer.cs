@@ -117,21 +117,19 @@ namespace Data_Tracking_App
                 old_control.Font.Dispose();
             }
             ButtonCopy.Visible = false;
-            string picPath = subdirkey + "temp.xml";
-            if (File.Exists(picPath))
+            string template_path = subdirkey + "temp.xml";
+            if (File.Exists(template_path))
             {
                 XmlDocument doc = new XmlDocument();
-                doc.Load(picPath);
-                XmlNode root_Renamed = doc.DocumentElement;
-                int i = 0;
-                int loopTo = checked(root_Renamed.ChildNodes.Count - 1);
-                for (i = 0; i <= loopTo; i++)
+                doc.Load(template_path);
+                XmlNode root = doc.DocumentElement;
+                for (int i = 0; i < root.ChildNodes.Count; i++)
                 {
                     var label1 = new System.Windows.Forms.Label();
                     label1.Size = new System.Drawing.Size(180, 40);
                     label1.Font = new System.Drawing.Font("Arial", 10.0f, System.Drawing.FontStyle.Regular);
                     label1.Name = "label_" + i.ToString();
-                    label1.Text = (Strings.Replace((root_Renamed.ChildNodes[i].Name.ToString() ?? ""), "_", " ", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary)) ?? "";
+                    label1.Text = Strings.Replace(root.ChildNodes[i].Name, "_", " ", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary);
                     tlp_detail.Controls.Add(label1, 0, i);
 
                     var TB_1 = new System.Windows.Forms.TextBox();
@@ -177,7 +175,7 @@ namespace Data_Tracking_App
             if (Operators.CompareString(main_LabelApp, "", false) > 0)
             {
                 WebBrowser1.Navigate("http://www.vendor-products.example/products/default40.aspx?id="
-                    + Strings.Replace(main_LabelApp.ToString() ?? "", " ", "_", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary) + cust_info);
+                    + Strings.Replace(main_LabelApp, " ", "_", 1, -1, Microsoft.VisualBasic.CompareMethod.Binary) + cust_info);
             }
             else
             {
