@@ -134,59 +134,37 @@ namespace Data_Tracking_App
 					}
 					else
 					{
-						int num = 1;
-						object[] array = new object[6]
-						{
-							regex.Replace(tlp_detail.Controls[1].Text, " "),
-							" ",
-							regex.Replace(tlp_detail.Controls[3].Text, " "),
-							" ",
-							regex.Replace(tlp_detail.Controls[5].Text, " "),
-							null
-						};
-						array[5] = ".xml";
-						text = string.Concat(array);
+						int write_record = 1;
+						text = regex.Replace(tlp_detail.Controls[1].Text, " ") + " " + regex.Replace(tlp_detail.Controls[3].Text, " ") + " " + regex.Replace(tlp_detail.Controls[5].Text, " ") + ".xml";
 						only_filename_data = text;
 						text = subdir + text;
 						if (File.Exists(text) && MessageBox.Show("Data Record already exists, Overwrite?", "File Exists", MessageBoxButtons.OKCancel, MessageBoxIcon.None, MessageBoxDefaultButton.Button2) == DialogResult.Cancel)
 						{
-							num = 0;
+							write_record = 0;
 						}
 						else
 						{
-							object[] array2 = new object[6]
-							{
-								regex.Replace(tlp_detail.Controls[1].Text, " "),
-								" ",
-								regex.Replace(tlp_detail.Controls[3].Text, " "),
-								" ",
-								regex.Replace(tlp_detail.Controls[5].Text, " "),
-								null
-							};
-							array2[5] = ".xml";
-							text = string.Concat(array2);
+							text = regex.Replace(tlp_detail.Controls[1].Text, " ") + " " + regex.Replace(tlp_detail.Controls[3].Text, " ") + " " + regex.Replace(tlp_detail.Controls[5].Text, " ") + ".xml";
 							only_filename_data = text;
 							text = subdir + text;
 						}
-						if (num == 1)
+						if (write_record == 1)
 						{
 							XmlTextWriter xmlTextWriter = new XmlTextWriter(text, null);
-							XmlTextWriter xmlTextWriter2 = xmlTextWriter;
-							xmlTextWriter2.Formatting = Formatting.Indented;
-							xmlTextWriter2.WriteStartDocument();
-							xmlTextWriter2.WriteStartElement(Strings.Replace(LabelApp.Text, " ", "_"));
+							xmlTextWriter.Formatting = Formatting.Indented;
+							xmlTextWriter.WriteStartDocument();
+							xmlTextWriter.WriteStartElement(Strings.Replace(LabelApp.Text, " ", "_"));
 							int num2 = 0;
 							int num3 = checked(tlp_detail.Controls.Count - 1);
 							for (int i = num2; i <= num3; i = checked(i + 2))
 							{
-								xmlTextWriter2.WriteStartElement(Strings.Replace(tlp_detail.Controls[i].Text, " ", "_"));
-								xmlTextWriter2.WriteString(SymmetricEncryption(tlp_detail.Controls[checked(i + 1)].Text));
-								xmlTextWriter2.WriteEndElement();
+								xmlTextWriter.WriteStartElement(Strings.Replace(tlp_detail.Controls[i].Text, " ", "_"));
+								xmlTextWriter.WriteString(SymmetricEncryption(tlp_detail.Controls[checked(i + 1)].Text));
+								xmlTextWriter.WriteEndElement();
 							}
-							xmlTextWriter2.WriteEndElement();
-							xmlTextWriter2.WriteEndDocument();
-							xmlTextWriter2.Close();
-							xmlTextWriter2 = null;
+							xmlTextWriter.WriteEndElement();
+							xmlTextWriter.WriteEndDocument();
+							xmlTextWriter.Close();
 							if (chkbox_enc.Checked)
 							{
 								if (!Directory.Exists(subdir + "enc"))
@@ -195,8 +173,8 @@ namespace Data_Tracking_App
 								}
 								if (!File.Exists(subdir + "enc/" + only_filename_data))
 								{
-									XmlTextWriter xmlTextWriter3 = new XmlTextWriter(subdir + "enc/" + only_filename_data, null);
-									xmlTextWriter3.Close();
+									XmlTextWriter enc_marker = new XmlTextWriter(subdir + "enc/" + only_filename_data, null);
+									enc_marker.Close();
 								}
 							}
 							else
