@@ -77,7 +77,7 @@ namespace Data_Tracking_App
             ButtonShowAll = new Button { Text = "Show All", AutoSize = true };
             ButtonShowAll.Click += ButtonShowAll_Click;
             CheckBox2 = new CheckBox { Text = "Check All", AutoSize = true };
-            CheckBox2.CheckedChanged += CheckBox1_CheckedChanged;
+            CheckBox2.CheckedChanged += CheckBox2_CheckedChanged;
             ButtonDelete = new Button { Text = "Delete Checked", AutoSize = true };
             ButtonDelete.Click += ButtonDelete_Click;
             ButtonPrint = new Button { Text = "Print Checked", AutoSize = true };

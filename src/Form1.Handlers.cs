@@ -344,7 +344,7 @@ namespace Data_Tracking_App
 				return;
 			}
 			Regex regex = new Regex("[^A-Za-z0-9]");
-			string initialDirectory = subdir + regex.Replace(tlp_detail.Controls[1].Text, " ") + " " + regex.Replace(tlp_detail.Controls[3].Text, " ") + " " + regex.Replace(tlp_detail.Controls[5].Text, " ");
+			string attachment_path = subdir + regex.Replace(tlp_detail.Controls[1].Text, " ") + " " + regex.Replace(tlp_detail.Controls[3].Text, " ") + " " + regex.Replace(tlp_detail.Controls[5].Text, " ");
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
@@ -353,10 +353,10 @@ namespace Data_Tracking_App
 					Interaction.MsgBox("Attachments cannot be .xml files.");
 					return;
 				}
-				initialDirectory = initialDirectory + " " + openFileDialog.FileName.Substring(checked(openFileDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1));
-				if (!File.Exists(initialDirectory))
+				attachment_path = attachment_path + " " + openFileDialog.FileName.Substring(checked(openFileDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar) + 1));
+				if (!File.Exists(attachment_path))
 				{
-					File.Copy(openFileDialog.FileName, initialDirectory);
+					File.Copy(openFileDialog.FileName, attachment_path);
 					fill_list();
 					Interaction.MsgBox("File Attached successfully");
 				}
@@ -530,7 +530,7 @@ namespace Data_Tracking_App
 			fill_list();
 		}
 
-		private void CheckBox1_CheckedChanged(object sender, EventArgs e)
+		private void CheckBox2_CheckedChanged(object sender, EventArgs e)
 		{
 			if (CheckBox2.Checked)
 			{
