@@ -331,8 +331,7 @@ namespace Data_Tracking_App
 			Microsoft.Office.Interop.Outlook.MailItem mailItem = (Microsoft.Office.Interop.Outlook.MailItem)applicationClass.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olMailItem);
 			mailItem.Subject = "";
 			mailItem.Attachments.Add(subdirkey + LabelApp.Text + ".txt");
-			string body = "";
-			mailItem.Body = body;
+			mailItem.Body = "";
 			mailItem.Display();
 		}
 
@@ -609,13 +608,13 @@ namespace Data_Tracking_App
 			if (Interaction.MsgBox("If all data has been saved, please click ok to quit", MsgBoxStyle.OkCancel, "Exit Data Tracking Apps") == MsgBoxResult.Ok)
 			{
 				Close();
-				global::System.Windows.Forms.Application.Exit();
+				Application.Exit();
 			}
 		}
 
 		private void PrintCurrentRecordToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ButtonPrint_Click(RuntimeHelpers.GetObjectValue(sender), e);
+			ButtonPrint_Click(sender, e);
 		}
 
 		private void PrintAllRecordsToolStripMenuItem_Click(object sender, EventArgs e)
