@@ -368,7 +368,7 @@ namespace Data_Tracking_App
 
 		private void buttonall_click()
 		{
-			int num = 1;
+			int first_record = 1;
 			if (ListView1.Items.Count > 0)
 			{
 				StreamWriter streamWriter = new StreamWriter(maindirprint + "showall.html");
@@ -392,7 +392,7 @@ namespace Data_Tracking_App
 						xmlDocument.Load(subdir + text);
 						only_filename_data = text;
 						XmlNode documentElement = xmlDocument.DocumentElement;
-						if (num == 1)
+						if (first_record == 1)
 						{
 							streamWriter.Write("<html><head><title>" + LabelApp.Text + "</title></head><body><table border=1>");
 							streamWriter.Write(LabelApp.Text);
@@ -405,7 +405,7 @@ namespace Data_Tracking_App
 								streamWriter.Write("<th>" + Strings.Replace(documentElement.ChildNodes.Item(j).Name.ToString(), "_", " ") + "</th>");
 							}
 							streamWriter.Write("</tr>");
-							num = checked(num + 1);
+							first_record = checked(first_record + 1);
 						}
 						streamWriter.Write("<tr>");
 						int num6 = 0;
@@ -443,7 +443,7 @@ namespace Data_Tracking_App
 
 		private void ButtonAllData_Click(object sender, EventArgs e)
 		{
-			int num = 1;
+			int first_record = 1;
 			if (ListView1.CheckedItems.Count > 0)
 			{
 				StreamWriter streamWriter = new StreamWriter(maindirprint + "exportall.html");
@@ -467,7 +467,7 @@ namespace Data_Tracking_App
 						xmlDocument.Load(subdir + text);
 						only_filename_data = text;
 						XmlNode documentElement = xmlDocument.DocumentElement;
-						if (num == 1)
+						if (first_record == 1)
 						{
 							streamWriter.Write("<html><head><title>" + LabelApp.Text + "</title></head><body><table border=1>");
 							streamWriter.Write(LabelApp.Text);
@@ -480,7 +480,7 @@ namespace Data_Tracking_App
 								streamWriter.Write("<th>" + Strings.Replace(documentElement.ChildNodes.Item(j).Name.ToString(), "_", " ") + "</th>");
 							}
 							streamWriter.Write("</tr>");
-							num = checked(num + 1);
+							first_record = checked(first_record + 1);
 						}
 						streamWriter.Write("<tr>");
 						int num6 = 0;
