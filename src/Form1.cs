@@ -97,8 +97,8 @@ namespace Data_Tracking_App
 
 		public TreeNode GetNode(string name, TreeNodeCollection nodes)
 		{
-			TreeNode[] array = nodes.Find(name, searchAllChildren: true);
-			return (array.Length > 0) ? array[0] : null;
+			TreeNode[] found = nodes.Find(name, searchAllChildren: true);
+			return (found.Length > 0) ? found[0] : null;
 		}
 
 		public void fill_list()
@@ -110,11 +110,11 @@ namespace Data_Tracking_App
 				if (text.IndexOf(TextBoxSearch.Text, StringComparison.OrdinalIgnoreCase) >= 0)
 				{
 					string tag = "";
-					int num = text.IndexOf("_tg_");
-					if (num >= 0)
+					int tag_end = text.IndexOf("_tg_");
+					if (tag_end >= 0)
 					{
-						tag = text.Substring(0, num);
-						text = text.Substring(checked(num + 4));
+						tag = text.Substring(0, tag_end);
+						text = text.Substring(tag_end + 4);
 					}
 					list.Add(new ListViewItem(new string[4]
 					{
@@ -165,20 +165,17 @@ namespace Data_Tracking_App
 			xmlDocument.XmlResolver = null;
 			xmlDocument.Load(subdir + text);
 			XmlNode documentElement = xmlDocument.DocumentElement;
-			bool flag = File.Exists(subdir + "enc/" + text) && Operators.CompareString(password, "", TextCompare: false) > 0;
+			bool decrypt = File.Exists(subdir + "enc/" + text) && Operators.CompareString(password, "", TextCompare: false) > 0;
 			for_clipboard = "";
-			checked
+			for (int i = 0; i < documentElement.ChildNodes.Count; i++)
 			{
-				for (int i = 0; i < documentElement.ChildNodes.Count; i++)
+				string value = documentElement.ChildNodes[i].InnerText;
+				if (decrypt)
 				{
-					string value = documentElement.ChildNodes[i].InnerText;
-					if (flag)
-					{
-						value = SymmetricDecryption(value);
-					}
-					tlp_detail.Controls[i * 2 + 1].Text = value;
-					for_clipboard = for_clipboard + Strings.Replace(documentElement.ChildNodes[i].Name, "_", " ") + ": " + value + "\r\n";
+					value = SymmetricDecryption(value);
 				}
+				tlp_detail.Controls[i * 2 + 1].Text = value;
+				for_clipboard = for_clipboard + Strings.Replace(documentElement.ChildNodes[i].Name, "_", " ") + ": " + value + "\r\n";
 			}
 			ButtonCopy.Visible = true;
 		}
@@ -204,8 +201,8 @@ namespace Data_Tracking_App
 
 		public string SymmetricDecryption(string text)
 		{
-			byte[] array = Convert.FromBase64String(text);
-			return Encoding.UTF8.GetString(triple_des().CreateDecryptor().TransformFinalBlock(array, 0, array.Length));
+			byte[] bytes = Convert.FromBase64String(text);
+			return Encoding.UTF8.GetString(triple_des().CreateDecryptor().TransformFinalBlock(bytes, 0, bytes.Length));
 		}
 
 		private void SetPasswordToolStripMenuItem_Click(object sender, EventArgs e)
