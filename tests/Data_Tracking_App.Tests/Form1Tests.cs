@@ -296,7 +296,7 @@ public class Form1Tests : IDisposable
 	}
 
 	[Fact]
-	public void Output_jobs_want_a_checked_item()
+	public void Checked_item_buttons_want_a_checked_item()
 	{
 		Start();
 		Save("Dune", "Frank Herbert", "1965");
